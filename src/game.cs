@@ -1,0 +1,396 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class game : MonoBehaviour
+{
+	
+	private bool restartLevel;
+	private bool nextLevel;
+	private bool setTimer;
+	private float timer;
+	public float timerDelay;
+	private bool runTimer = true;
+	public float timeLeft;
+	private int min;
+	private int sec;
+	public GUISkin skin;
+	private bool outOfTime;
+	private bool crashed;
+	private bool cargoLost;
+	private GameObject trailerObject;
+	private GameObject carObject;
+	
+	[HideInInspector]
+	public bool carParked;
+	[HideInInspector]
+	public bool trailerParked;
+	private Car carScript;
+	private bool isTrailer;
+	[HideInInspector]
+	public bool connected;
+	private bool help;
+	public Texture2D connectedTex;
+	public Texture2D disConnectedTex;
+	
+	public Texture playTexture;
+	public float playTextureX = 1050;
+	public float playTextureY = 680;
+	
+	public Texture moreTexture;
+	public float moreTextureX = 5;
+	public float moreTextureY = 680;
+	
+	public Texture mainTexture;
+	public float mainTextureX = 1050;
+	public float mainTextureY = 10;
+	
+	public Texture nextTexture;
+	/// <summary>
+	/// X of 1800 is beyond the 1280-wide layout, so the button stays hidden until Update moves it
+	/// into view.
+	/// </summary>
+	public float nextTextureX = 1800;
+	public float nextTextureY = ((Screen.height) * (2));
+	
+	public Texture retryTexture;
+	public float retryTextureX = 1800;
+	public float retryTextureY = ((Screen.height) * (2));
+	
+	private int timePlayed;
+	
+	public int timerX = 300;
+	
+	void  Awake (){
+		// Needs an active object tagged "car" that has a Car component.
+		carScript = ((Car)(GameObject.FindGameObjectWithTag("car").GetComponent(typeof(Car))));
+	}
+	
+	void  Start (){
+		// -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
+		Screen.sleepTimeout = -1;
+		Application.runInBackground = true;
+		var trail = GameObject.FindGameObjectWithTag("trailer");
+		
+		AdmobAd.Instance().LoadInterstitialAd(true);
+		
+		
+		timePlayed = (PlayerPrefs.GetInt("Played") + 1);
+		PlayerPrefs.SetInt("Played", timePlayed);
+		
+		// Unity's object-to-bool test. It is false when no object is tagged "trailer".
+		if(( ((GameObject)(trail)) ))
+		{
+			isTrailer = true;
+		}
+		
+		
+	}
+	
+	void  Update (){
+		const bool parkedState = true;
+		// Derived before this frame's decrement. For example, 125.7 seconds shows as 02:05.
+		min = (int)(timeLeft / 60);
+		sec = (int)(timeLeft % 60);
+		if(runTimer)
+		{
+			if((timeLeft > 0))
+			{
+				timeLeft -= (1 * Time.deltaTime);
+			}
+			
+			else
+			{
+				// Clamped to zero. runTimer becomes false inside OutOfTime, so OutOfTime is
+				// reached only once by this path.
+				timeLeft = 0;
+				OutOfTime();
+			}
+			
+		}
+		
+		if(setTimer)
+		{
+			// setTimer is never cleared, so once timerDelay passes the timer resets and this block
+			// runs again every timerDelay seconds.
+			if((timer < timerDelay))
+			{
+				timer += (1 * Time.deltaTime);
+			}
+			
+			else
+			{
+				timer = 0;
+				if(restartLevel)
+				{
+					// "Played" goes up on every scene load, restarts included, so the ad shows on
+					// plays 3, 6, 9 and so on.
+					if((PlayerPrefs.GetInt("Played") % 3) == 0)
+					{
+						AdmobAd.Instance().ShowInterstitialAd();
+					}
+					
+					// End-of-level row at y=445, with buttons 237 units apart in layout space.
+					playTextureX = 949;
+					playTextureY = 445;
+					retryTextureX = 712;
+					retryTextureY = 445;
+					mainTextureX = 475;
+					mainTextureY = 445;
+					moreTextureX = 238;
+					moreTextureY = 445;
+				}
+				
+				else if(nextLevel)
+				{
+					if((PlayerPrefs.GetInt("Played") % 3) == 0)
+					{
+						AdmobAd.Instance().ShowInterstitialAd();
+					}
+					
+					playTextureX = 949;
+					playTextureY = 445;
+					nextTextureX = 712;
+					nextTextureY = 445;
+					mainTextureX = 475;
+					mainTextureY = 445;
+					moreTextureX = 238;
+					moreTextureY = 445;
+				}
+				
+			}
+			
+		}
+		
+		if(isTrailer)
+		{
+			// Checked every frame, so NextLevel is called again on each frame both stay parked.
+			if((carParked == parkedState) && (trailerParked == parkedState))
+			{
+				NextLevel();
+			}
+			
+		}
+		else
+		{
+			if((carParked == parkedState))
+			{
+				NextLevel();
+			}
+		}
+		if((Input.GetKeyDown(KeyCode.R)))
+		{
+			RestartLevel();
+		}
+		
+		if((Input.GetKeyUp(KeyCode.F1)))
+		{
+			if((help))
+			{
+				help = false;
+			}
+			
+			else
+			{
+				help = true;
+			}
+			
+		}
+		
+		if((Input.GetKeyDown(KeyCode.Escape)))
+		{
+			Application.Quit();
+		}
+		
+	}
+	
+	public virtual void  OutOfTime (){
+		outOfTime = true;
+		setTimer = true;
+		restartLevel = true;
+		runTimer = false;
+		carScript.OutOfTime();
+	}
+	
+	public virtual void  CargoLost (){
+		cargoLost = true;
+		setTimer = true;
+		restartLevel = true;
+		runTimer = false;
+	}
+	
+	public virtual void  Crashed (){
+		crashed = true;
+		setTimer = true;
+		restartLevel = true;
+		runTimer = false;
+	}
+	
+	public virtual void  NextLevel (){
+		restartLevel = false;
+		nextLevel = true;
+		setTimer = true;
+		runTimer = false;
+		carScript.Clear();
+	}
+	
+	public virtual void  RestartLevel (){
+		Application.LoadLevel(Application.loadedLevel);
+	}
+	
+	public virtual void  LoadNewLevel (){
+		int l;
+		int levelIndex;
+		l = Application.levelCount;
+		levelIndex = Application.loadedLevel;
+		l--;
+		// After the last scene in the build, play wraps to scene 0. With 5 scenes, index 4 loads
+		// 0.
+		if((levelIndex < l))
+		{
+			Application.LoadLevel((levelIndex + 1));
+		}
+		
+		else
+		{
+			Application.LoadLevel(0);
+		}
+		
+	}
+	
+	void  OnGUI (){
+		// Scales a fixed 1280x800 layout to the real screen, so every Rect below is in those
+		// units. On a 1920x1200 screen the factor is 1.5, and x=949 is drawn at 1423.5 pixels.
+		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(Screen.width / 1280.0f, Screen.height / 800.0f, 1));
+		GUI.depth = 1;
+		GUI.skin = skin;
+		GUIStyle l = GUI.skin.label;
+		var time = FormatTime();
+		if(( GUI.Button(new Rect(this.playTextureX, this.playTextureY, 285, 100), this.playTexture, l) ))
+		{
+			Application.OpenURL("http://play.google.com/store/apps/developer?id=Sample+Studio");
+		}
+		
+		if(( GUI.Button(new Rect(this.moreTextureX, this.moreTextureY, 285, 100), this.moreTexture, l) ))
+		{
+			Application.OpenURL("http://play.google.com/store/apps/developer?id=Sample+Studio");
+		}
+		
+		if(( GUI.Button(new Rect(this.mainTextureX, this.mainTextureY, 285, 105), this.mainTexture, l) ))
+		{
+			Application.LoadLevel("mainMenu");
+		}
+		
+		if(( GUI.Button(new Rect(this.nextTextureX, this.nextTextureY, 285, 105), this.nextTexture, l) ))
+		{
+			LoadNewLevel();
+		}
+		
+		if(( GUI.Button(new Rect(this.retryTextureX, this.retryTextureY, 285, 105), this.retryTexture, l) ))
+		{
+			RestartLevel();
+		}
+		
+		GUI.Label(new Rect(-620 * 1, 0 * 1, 200 * 1, 30 * 1), time, "time");
+		
+		if(!carParked)
+		{
+			GUI.Label(new Rect(160 * 1, 10 * 1, 719 * 0.165f * 1, 234 * 0.165f * 1), "", "cnpark");
+		}
+		
+		else
+		{
+			GUI.Label(new Rect(160 * 1, 10 * 1, 719 * 0.165f * 1, 234 * 0.165f * 1), "", "cpark");
+		}
+		
+		if(isTrailer)
+		{
+			if(connected)
+			{
+				if(!trailerParked)
+				{
+					GUI.Label(new Rect(272 * 1, 30 * 1, 877 * 0.165f * 1, 120 * 0.165f * 1), "", "tnpark");
+				}
+				
+				else
+				{
+					GUI.Label(new Rect(272 * 1, 30 * 1, 877 * 0.165f * 1, 120 * 0.165f * 1), "", "tpark");
+				}
+				
+			}
+			
+			else
+			{
+				if(!trailerParked)
+				{
+					GUI.Label(new Rect(300 * 1, 30 * 1, 877 * 0.165f * 1, 120 * 0.165f * 1), "", "tnpark");
+				}
+				
+				else
+				{
+					GUI.Label(new Rect(300 * 1, 30 * 1, 877 * 0.165f * 1, 120 * 0.165f * 1), "", "tpark");
+				}
+				
+			}
+			
+		}
+		
+		if(connected)
+		{
+		}
+		
+		if(crashed)
+		{
+			GUI.Label(new Rect(475 * 1, 300 * 1, 438 * 1, 65 * 1), "", "crashed");
+		}
+		
+		else if(outOfTime)
+		{
+			GUI.Label(new Rect(420 * 1, 300 * 1, 624 * 1, 65 * 1), "", "outoftime");
+		}
+		
+		else if(cargoLost)
+		{
+			GUI.Label(new Rect((Screen.width - 576) / 2, (Screen.height - 65) / 2, 576 * 1, 65 * 1), "", "cargolost");
+		}
+		
+		if(nextLevel)
+		{
+			GUI.Label(new Rect(400 * 1, 300 * 1, 454 * 1, 94 * 1), "", "clear");
+		}
+		
+		if(!help)
+		{
+		}
+		
+	}
+	
+	/// <summary>
+	/// Zero-pads both parts to mm:ss. Minutes of 100 or more print all their digits.
+	/// </summary>
+	public virtual string FormatTime (){
+		string time = null;
+		if((min < 10))
+		{
+			time = (("0") + (min + ":"));
+		}
+		
+		else
+		{
+			time = ((min) + ":");
+		}
+		
+		if((sec < 10))
+		{
+			time = (time + ("0")) + sec;
+		}
+		
+		else
+		{
+			time = time + sec;
+		}
+		
+		return time;
+	}
+	
+}

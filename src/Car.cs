@@ -122,6 +122,18 @@ public class Car : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){
+		// One press of the connect pad hitches or releases the trailer, until the finger is lifted
+		if(joyConnect.tapCount > 0){
+			if(connectPhase == false){
+				connectPhase = true;
+				GameObject trailer = GameObject.FindGameObjectWithTag("trailer");
+				if(trailer){
+					if(gameScript.connected == false) trailer.GetComponent<Guide>().MakeConnection();
+					else trailer.GetComponent<Guide>().DisconnectTrailer();
+				}
+			}
+		}
+		else connectPhase = false;
 	}
 
 	/// <summary>

@@ -108,6 +108,24 @@ public class GameTests
 	}
 
 	[Fact]
+	public void ConnectPadHitchesAndReleasesTheTrailer()
+	{
+		Play(Open(5, "pad Connect Pad 1", "frames 1", "pad Connect Pad 0", "frames 30"));
+		Transform trailer = GameObject.Find("trailer").transform, hook = GameObject.Find("hook").transform;
+		Assert.Same(hook, trailer.parent);
+		Assert.Equal(hook.position, trailer.position);
+		Assert.True(Get<game>("game").connected);
+		Assert.True(Drawn("label tnpark 272 30 144.7 19.8"));
+		Host.Exec("move car 0 0.5 10");
+		Assert.Equal(new Vector3(0, 0.5f, 7.5f), trailer.position);
+		Host.Exec("pad Connect Pad 1");
+		Host.Exec("frames 2");
+		Assert.Null(trailer.parent);
+		Assert.False(Get<game>("game").connected);
+		Assert.DoesNotContain("error", Play(Open(0, "pad Connect Pad 1", "frames 2")));
+	}
+
+	[Fact]
 	public void CrashShowsLabelThenRetryRow()
 	{
 		Play(Open(0, "hit car cone", "frames 100"));

@@ -351,7 +351,7 @@ public class game : MonoBehaviour
 		
 		else if(cargoLost)
 		{
-			GUI.Label(new Rect((Screen.width - 576) / 2, (Screen.height - 65) / 2, 576 * 1, 65 * 1), "", "cargolost");
+			GUI.Label(new Rect((1280 - 576) / 2, (800 - 65) / 2, 576 * 1, 65 * 1), "", "cargolost");
 		}
 		
 		if(nextLevel)

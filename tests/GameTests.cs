@@ -146,14 +146,14 @@ public class GameTests
 	}
 
 	[Fact]
-	public void LostCargoShowsLabelThenRetryRow()
+	public void LostCargoShowsCentredLabelThenRetryRow()
 	{
-		Play(Open(5, "hit crate trailer", "frames 101"));
+		Play(Open(5, "screen 1920 1200", "hit crate trailer", "frames 101"));
 		Assert.False(Label("cargolost"));
 		Host.Exec("hit crate ground");
 		Host.Exec("frames 101");
-		Assert.True(Label("cargolost"));
-		Assert.True(Drawn(Retry));
+		Assert.True(Drawn("label cargolost 528 550.5 864 97.5"));
+		Assert.True(Drawn("button retry 1068 667.5 427.5 157.5"));
 	}
 
 	[Fact]

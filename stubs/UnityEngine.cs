@@ -192,7 +192,8 @@ namespace UnityEngine
 		public Vector3 max { get { return center + size / 2; } }
 		public bool Contains(Vector3 p)
 		{
-			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
+			Vector3 lo = min, hi = max;
+			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
 		}
 	}
 
@@ -212,11 +213,11 @@ namespace UnityEngine
 			foreach (var c in GameObject.scene.SelectMany(g => g.components).OfType<Collider>())
 			{
 				if (c is WheelCollider) continue;
-				Bounds b = c.bounds;
+				Vector3 min = c.bounds.min, max = c.bounds.max;
 				float near = float.MinValue, far = float.MaxValue;
 				for (int i = 0; i < 3; i++)
 				{
-					float o = origin[i], v = d[i], lo = b.min[i], hi = b.max[i];
+					float o = origin[i], v = d[i], lo = min[i], hi = max[i];
 					if (v == 0) { if (o < lo || o > hi) far = -1; continue; }
 					float t1 = (lo - o) / v, t2 = (hi - o) / v;
 					near = Math.Max(near, Math.Min(t1, t2));

@@ -55,9 +55,9 @@ public class Car : MonoBehaviour {
 		if(joyBrake.tapCount == 0) carSpeed = (int)(rigidbody.velocity.magnitude * 5);
 		
 		if(joyBrake.tapCount > 0 || clear == true){
-			// carSpeed is an int, so this holds while it is at least 1; at 0 the brake is released
-			// and the wheels get reverse torque.
-			if(carSpeed > 0.01f  || carSpeed < -0.01f ){
+			// carSpeed is an int, so this holds while it is at least 1 or the level is clear; at 0 the
+			// brake is released and the wheels get reverse torque.
+			if(carSpeed > 0.01f  || carSpeed < -0.01f || clear == true){
 				// Decelerate
 				backLeft.brakeTorque = brakeTorque;
 				backRight.brakeTorque = brakeTorque;

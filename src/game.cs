@@ -111,8 +111,7 @@ public class game : MonoBehaviour
 		
 		if(setTimer)
 		{
-			// setTimer is never cleared, so once timerDelay passes the timer resets and this block
-			// runs again every timerDelay seconds.
+			// Once timerDelay passes, this block runs once and clears setTimer.
 			if((timer < timerDelay))
 			{
 				timer += (1 * Time.deltaTime);
@@ -121,6 +120,7 @@ public class game : MonoBehaviour
 			else
 			{
 				timer = 0;
+				setTimer = false;
 				if(restartLevel)
 				{
 					// "Played" goes up on every scene load, restarts included, so the ad shows on
@@ -164,7 +164,8 @@ public class game : MonoBehaviour
 		
 		if(isTrailer)
 		{
-			// Checked every frame, so NextLevel is called again on each frame both stay parked.
+			// Checked every frame, so NextLevel is called again on each frame both stay parked; only the
+			// first call starts the timer.
 			if((carParked == parkedState) && (trailerParked == parkedState))
 			{
 				NextLevel();
@@ -228,8 +229,11 @@ public class game : MonoBehaviour
 	
 	public virtual void  NextLevel (){
 		restartLevel = false;
+		if(!nextLevel)
+		{
+			setTimer = true;
+		}
 		nextLevel = true;
-		setTimer = true;
 		runTimer = false;
 		carScript.Clear();
 	}

@@ -211,9 +211,17 @@ public class GameTests
 	public void InterstitialOnEveryThirdPlay()
 	{
 		string crashAndRetry = "hit car cone\nframes 101\nclick 800 500\nframes 1";
-		string output = Play(Open(0, crashAndRetry, crashAndRetry, "hit car cone", "frames 101"));
-		Assert.Single(output.Split('\n'), l => l == "ad interstitial shown");
-		Assert.EndsWith("ad interstitial shown\n", output);
+		foreach (string end in new[] { "hit car cone", "move car 0 0.5 20" })
+		{
+			string output = Play(Open(0, crashAndRetry, crashAndRetry, end, "frames 105"));
+			Assert.Single(output.Split('\n'), l => l == "ad interstitial shown");
+			Assert.EndsWith("ad interstitial shown\n", output);
+			// An ad loaded again while the end row stays up is not shown again by it.
+			AdmobAd.Instance().LoadInterstitialAd(true);
+			Engine.output = new StringWriter();
+			Host.Exec("frames 300");
+			Assert.DoesNotContain("shown", Engine.output.ToString());
+		}
 	}
 
 	[Fact]

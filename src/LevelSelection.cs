@@ -15,8 +15,8 @@ public class LevelSelection : MonoBehaviour
 
 	public void Start ()
 	{
-		// -1 stops the screen from dimming or sleeping while this menu is shown.
-		Screen.sleepTimeout = -1;
+		// Stops the screen from dimming or sleeping while this menu is shown.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Application.runInBackground = true;		
 		
 		// The background is sized in real screen pixels, unlike the buttons, which use the scaled

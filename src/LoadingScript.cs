@@ -7,7 +7,7 @@ public class LoadingScript : MonoBehaviour
 	public void Start ()
 	{
 		mainGUI.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Application.runInBackground = true;		
 		
 		// Without a stored level name, this scene stays on screen.

@@ -14,7 +14,7 @@ public class MainMenuScript : MonoBehaviour
 
 	public void Start ()
 	{
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Application.runInBackground = true;		
 		
 		// "Played" is reset to 0 every time the menu starts.

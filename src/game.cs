@@ -67,8 +67,8 @@ public class game : MonoBehaviour
 	}
 	
 	void  Start (){
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen on during play.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Application.runInBackground = true;
 		var trail = GameObject.FindGameObjectWithTag("trailer");
 		

@@ -11,7 +11,7 @@ public class FPSInputController : MonoBehaviour
 	public void Awake ()
 	{
 		// RequireComponent ensures a CharacterMotor is present, so motor is set after Awake.
-		motor = (CharacterMotor)GetComponent(typeof(CharacterMotor));
+		motor = GetComponent<CharacterMotor>();
 	}
 	
 	public void Update ()

@@ -74,7 +74,7 @@ public class LevelSelection : MonoBehaviour
 	{
 		// Everything is laid out in a 1280x800 reference space. On a 640x400 screen the scale is
 		// 0.5, so x = 530 lands at pixel 265. Other aspect ratios stretch unevenly.
-		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 ((float)Screen.width / (float)1280, (float)Screen.height / (float)800, 1.0f));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (Screen.width / 1280.0f, Screen.height / 800.0f, 1.0f));
 		GUI.depth = 1;
 		GUI.skin = hideSkin;
 		// Textures are drawn first, then empty-text buttons go on the same rects, so the texture

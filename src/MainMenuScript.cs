@@ -41,7 +41,7 @@ public class MainMenuScript : MonoBehaviour
 	{
 		// This uses the same 1280x800 scaling as the level grid. The x and y values set in Start
 		// are reference units, not pixels.
-		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 ((float)Screen.width / (float)1280, (float)Screen.height / (float)800, 1.0f));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (Screen.width / 1280.0f, Screen.height / 800.0f, 1.0f));
 		GUI.depth = 1;
 		GUI.skin = hideSkin;
 		GUI.DrawTexture(rects[0],texMains[0],ScaleMode.ScaleToFit, true, 0.0f);

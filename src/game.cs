@@ -63,7 +63,7 @@ public class game : MonoBehaviour
 	
 	void  Awake (){
 		// Needs an active object tagged "car" that has a Car component.
-		carScript = ((Car)(GameObject.FindGameObjectWithTag("car").GetComponent(typeof(Car))));
+		carScript = GameObject.FindGameObjectWithTag("car").GetComponent<Car>();
 	}
 	
 	void  Start (){
@@ -79,7 +79,7 @@ public class game : MonoBehaviour
 		PlayerPrefs.SetInt("Played", timePlayed);
 		
 		// Unity's object-to-bool test. It is false when no object is tagged "trailer".
-		if(( ((GameObject)(trail)) ))
+		if(trail)
 		{
 			isTrailer = true;
 		}

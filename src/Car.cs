@@ -75,10 +75,10 @@ public class Car : MonoBehaviour {
 				frontLeft.brakeTorque = 0;
 				// Reverse torque reaches the wheels even after a crash or lost cargo, since the
 				// end-game flags are only checked on the gas side.
-				backRight.motorTorque = maxTorque * -1 * Time.deltaTime;
-				backLeft.motorTorque = maxTorque * -1 * Time.deltaTime;
-				frontRight.motorTorque = maxTorque * -1 * Time.deltaTime;
-				frontLeft.motorTorque = maxTorque * -1 * Time.deltaTime;
+				backRight.motorTorque = -maxTorque * Time.deltaTime;
+				backLeft.motorTorque = -maxTorque * Time.deltaTime;
+				frontRight.motorTorque = -maxTorque * Time.deltaTime;
+				frontLeft.motorTorque = -maxTorque * Time.deltaTime;
 			}
 		}
 		else {
@@ -88,10 +88,10 @@ public class Car : MonoBehaviour {
 			frontLeft.brakeTorque = 0;
 			// Accelerate
 			if(joyGas.tapCount > 0 && crashed == false && lostObj == false && outOfTime == false && clear == false){
-				backRight.motorTorque = maxTorque * 1 * Time.deltaTime;
-				backLeft.motorTorque = maxTorque * 1 * Time.deltaTime;
-				frontRight.motorTorque = maxTorque * 1 * Time.deltaTime;
-				frontLeft.motorTorque = maxTorque * 1 * Time.deltaTime;
+				backRight.motorTorque = maxTorque * Time.deltaTime;
+				backLeft.motorTorque = maxTorque * Time.deltaTime;
+				frontRight.motorTorque = maxTorque * Time.deltaTime;
+				frontLeft.motorTorque = maxTorque * Time.deltaTime;
 			}
 			// Stop moving
 			else {

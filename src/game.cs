@@ -88,7 +88,6 @@ public class game : MonoBehaviour
 	}
 	
 	void  Update (){
-		const bool parkedState = true;
 		// Derived before this frame's decrement. For example, 125.7 seconds shows as 02:05.
 		min = (int)(timeLeft / 60);
 		sec = (int)(timeLeft % 60);
@@ -96,7 +95,7 @@ public class game : MonoBehaviour
 		{
 			if((timeLeft > 0))
 			{
-				timeLeft -= (1 * Time.deltaTime);
+				timeLeft -= Time.deltaTime;
 			}
 			
 			else
@@ -114,7 +113,7 @@ public class game : MonoBehaviour
 			// Once timerDelay passes, this block runs once and clears setTimer.
 			if((timer < timerDelay))
 			{
-				timer += (1 * Time.deltaTime);
+				timer += Time.deltaTime;
 			}
 			
 			else
@@ -166,7 +165,7 @@ public class game : MonoBehaviour
 		{
 			// Checked every frame, so NextLevel is called again on each frame both stay parked; only the
 			// first call starts the timer.
-			if((carParked == parkedState) && (trailerParked == parkedState))
+			if(carParked && trailerParked)
 			{
 				NextLevel();
 			}
@@ -174,7 +173,7 @@ public class game : MonoBehaviour
 		}
 		else
 		{
-			if((carParked == parkedState))
+			if(carParked)
 			{
 				NextLevel();
 			}
@@ -295,16 +294,16 @@ public class game : MonoBehaviour
 			RestartLevel();
 		}
 		
-		GUI.Label(new Rect(-620 * 1, 0 * 1, 200 * 1, 30 * 1), time, "time");
+		GUI.Label(new Rect(-620, 0, 200, 30), time, "time");
 		
 		if(!carParked)
 		{
-			GUI.Label(new Rect(160 * 1, 10 * 1, 719 * 0.165f * 1, 234 * 0.165f * 1), "", "cnpark");
+			GUI.Label(new Rect(160, 10, 719 * 0.165f, 234 * 0.165f), "", "cnpark");
 		}
 		
 		else
 		{
-			GUI.Label(new Rect(160 * 1, 10 * 1, 719 * 0.165f * 1, 234 * 0.165f * 1), "", "cpark");
+			GUI.Label(new Rect(160, 10, 719 * 0.165f, 234 * 0.165f), "", "cpark");
 		}
 		
 		if(isTrailer)
@@ -313,12 +312,12 @@ public class game : MonoBehaviour
 			{
 				if(!trailerParked)
 				{
-					GUI.Label(new Rect(272 * 1, 30 * 1, 877 * 0.165f * 1, 120 * 0.165f * 1), "", "tnpark");
+					GUI.Label(new Rect(272, 30, 877 * 0.165f, 120 * 0.165f), "", "tnpark");
 				}
 				
 				else
 				{
-					GUI.Label(new Rect(272 * 1, 30 * 1, 877 * 0.165f * 1, 120 * 0.165f * 1), "", "tpark");
+					GUI.Label(new Rect(272, 30, 877 * 0.165f, 120 * 0.165f), "", "tpark");
 				}
 				
 			}
@@ -327,12 +326,12 @@ public class game : MonoBehaviour
 			{
 				if(!trailerParked)
 				{
-					GUI.Label(new Rect(300 * 1, 30 * 1, 877 * 0.165f * 1, 120 * 0.165f * 1), "", "tnpark");
+					GUI.Label(new Rect(300, 30, 877 * 0.165f, 120 * 0.165f), "", "tnpark");
 				}
 				
 				else
 				{
-					GUI.Label(new Rect(300 * 1, 30 * 1, 877 * 0.165f * 1, 120 * 0.165f * 1), "", "tpark");
+					GUI.Label(new Rect(300, 30, 877 * 0.165f, 120 * 0.165f), "", "tpark");
 				}
 				
 			}
@@ -345,22 +344,22 @@ public class game : MonoBehaviour
 		
 		if(crashed)
 		{
-			GUI.Label(new Rect(475 * 1, 300 * 1, 438 * 1, 65 * 1), "", "crashed");
+			GUI.Label(new Rect(475, 300, 438, 65), "", "crashed");
 		}
 		
 		else if(outOfTime)
 		{
-			GUI.Label(new Rect(420 * 1, 300 * 1, 624 * 1, 65 * 1), "", "outoftime");
+			GUI.Label(new Rect(420, 300, 624, 65), "", "outoftime");
 		}
 		
 		else if(cargoLost)
 		{
-			GUI.Label(new Rect((1280 - 576) / 2, (800 - 65) / 2, 576 * 1, 65 * 1), "", "cargolost");
+			GUI.Label(new Rect((1280 - 576) / 2, (800 - 65) / 2, 576, 65), "", "cargolost");
 		}
 		
 		if(nextLevel)
 		{
-			GUI.Label(new Rect(400 * 1, 300 * 1, 454 * 1, 94 * 1), "", "clear");
+			GUI.Label(new Rect(400, 300, 454, 94), "", "clear");
 		}
 		
 		if(!help)

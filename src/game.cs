@@ -51,11 +51,11 @@ public class game : MonoBehaviour
 	/// into view.
 	/// </summary>
 	public float nextTextureX = 1800;
-	public float nextTextureY = ((Screen.height) * (2));
+	public float nextTextureY = Screen.height * 2;
 	
 	public Texture retryTexture;
 	public float retryTextureX = 1800;
-	public float retryTextureY = ((Screen.height) * (2));
+	public float retryTextureY = Screen.height * 2;
 	
 	private int timePlayed;
 	
@@ -75,7 +75,7 @@ public class game : MonoBehaviour
 		AdmobAd.Instance().LoadInterstitialAd(true);
 		
 		
-		timePlayed = (PlayerPrefs.GetInt("Played") + 1);
+		timePlayed = PlayerPrefs.GetInt("Played") + 1;
 		PlayerPrefs.SetInt("Played", timePlayed);
 		
 		// Unity's object-to-bool test. It is false when no object is tagged "trailer".
@@ -93,7 +93,7 @@ public class game : MonoBehaviour
 		sec = (int)(timeLeft % 60);
 		if(runTimer)
 		{
-			if((timeLeft > 0))
+			if(timeLeft > 0)
 			{
 				timeLeft -= Time.deltaTime;
 			}
@@ -111,7 +111,7 @@ public class game : MonoBehaviour
 		if(setTimer)
 		{
 			// Once timerDelay passes, this block runs once and clears setTimer.
-			if((timer < timerDelay))
+			if(timer < timerDelay)
 			{
 				timer += Time.deltaTime;
 			}
@@ -124,7 +124,7 @@ public class game : MonoBehaviour
 				{
 					// "Played" goes up on every scene load, restarts included, so the ad shows on
 					// plays 3, 6, 9 and so on.
-					if((PlayerPrefs.GetInt("Played") % 3) == 0)
+					if(PlayerPrefs.GetInt("Played") % 3 == 0)
 					{
 						AdmobAd.Instance().ShowInterstitialAd();
 					}
@@ -142,7 +142,7 @@ public class game : MonoBehaviour
 				
 				else if(nextLevel)
 				{
-					if((PlayerPrefs.GetInt("Played") % 3) == 0)
+					if(PlayerPrefs.GetInt("Played") % 3 == 0)
 					{
 						AdmobAd.Instance().ShowInterstitialAd();
 					}
@@ -178,14 +178,14 @@ public class game : MonoBehaviour
 				NextLevel();
 			}
 		}
-		if((Input.GetKeyDown(KeyCode.R)))
+		if(Input.GetKeyDown(KeyCode.R))
 		{
 			RestartLevel();
 		}
 		
-		if((Input.GetKeyUp(KeyCode.F1)))
+		if(Input.GetKeyUp(KeyCode.F1))
 		{
-			if((help))
+			if(help)
 			{
 				help = false;
 			}
@@ -197,7 +197,7 @@ public class game : MonoBehaviour
 			
 		}
 		
-		if((Input.GetKeyDown(KeyCode.Escape)))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			Application.Quit();
 		}
@@ -249,9 +249,9 @@ public class game : MonoBehaviour
 		l--;
 		// After the last scene in the build, play wraps to scene 0. With 5 scenes, index 4 loads
 		// 0.
-		if((levelIndex < l))
+		if(levelIndex < l)
 		{
-			Application.LoadLevel((levelIndex + 1));
+			Application.LoadLevel(levelIndex + 1);
 		}
 		
 		else
@@ -269,27 +269,27 @@ public class game : MonoBehaviour
 		GUI.skin = skin;
 		GUIStyle l = GUI.skin.label;
 		var time = FormatTime();
-		if(( GUI.Button(new Rect(this.playTextureX, this.playTextureY, 285, 100), this.playTexture, l) ))
+		if(GUI.Button(new Rect(playTextureX, playTextureY, 285, 100), playTexture, l))
 		{
 			Application.OpenURL("http://play.google.com/store/apps/developer?id=Sample+Studio");
 		}
 		
-		if(( GUI.Button(new Rect(this.moreTextureX, this.moreTextureY, 285, 100), this.moreTexture, l) ))
+		if(GUI.Button(new Rect(moreTextureX, moreTextureY, 285, 100), moreTexture, l))
 		{
 			Application.OpenURL("http://play.google.com/store/apps/developer?id=Sample+Studio");
 		}
 		
-		if(( GUI.Button(new Rect(this.mainTextureX, this.mainTextureY, 285, 105), this.mainTexture, l) ))
+		if(GUI.Button(new Rect(mainTextureX, mainTextureY, 285, 105), mainTexture, l))
 		{
 			Application.LoadLevel("mainMenu");
 		}
 		
-		if(( GUI.Button(new Rect(this.nextTextureX, this.nextTextureY, 285, 105), this.nextTexture, l) ))
+		if(GUI.Button(new Rect(nextTextureX, nextTextureY, 285, 105), nextTexture, l))
 		{
 			LoadNewLevel();
 		}
 		
-		if(( GUI.Button(new Rect(this.retryTextureX, this.retryTextureY, 285, 105), this.retryTexture, l) ))
+		if(GUI.Button(new Rect(retryTextureX, retryTextureY, 285, 105), retryTexture, l))
 		{
 			RestartLevel();
 		}
@@ -373,19 +373,19 @@ public class game : MonoBehaviour
 	/// </summary>
 	public virtual string FormatTime (){
 		string time = null;
-		if((min < 10))
+		if(min < 10)
 		{
-			time = (("0") + (min + ":"));
+			time = "0" + min + ":";
 		}
 		
 		else
 		{
-			time = ((min) + ":");
+			time = min + ":";
 		}
 		
-		if((sec < 10))
+		if(sec < 10)
 		{
-			time = (time + ("0")) + sec;
+			time = time + "0" + sec;
 		}
 		
 		else

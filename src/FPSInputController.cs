@@ -16,18 +16,18 @@ public class FPSInputController : MonoBehaviour
 	
 	public void Update ()
 	{
-		Vector3 tmp = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
+		Vector3 directionVector = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
 		
 		// If we got any useful input
-		if (tmp != Vector3.zero)
+		if (directionVector != Vector3.zero)
 		{
 			// Normalize or clamp the input vector's magnitude to 1, depending on whether
 			// the input was on the controller stick or k/b.
-			float magnitude = tmp.magnitude;
+			float magnitude = directionVector.magnitude;
 			// This is reached only for nonzero input, so it never divides by zero. A keyboard
 			// diagonal (1,0,1) has magnitude 1.41, which is clamped to 1. A half-pushed stick
 			// gives 0.25.
-			tmp /= magnitude;
+			directionVector /= magnitude;
 			magnitude = Mathf.Min(1.0f, magnitude);
 			
 			// Square the input magnitude.  The idea is to provide more sensitivity at
@@ -38,11 +38,11 @@ public class FPSInputController : MonoBehaviour
 			
 			// Multiply the normalized direction vector by the modified magnitude to
 			// arrive at the desired move vector.
-			tmp *= magnitude;
+			directionVector *= magnitude;
 		}
 		
 		// Rotating by the character's facing makes "forward" follow where it looks.
-		motor.inputMoveDirection = transform.rotation * tmp;
+		motor.inputMoveDirection = transform.rotation * directionVector;
 		motor.inputJump = Input.GetButton("Jump");
 		
 	}

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Guide : MonoBehaviour {
   
-  private Vector3 cPos;
+  private Vector3 startPos;
   private Vector3 hookPos;
   private float timer;
   public float connectSpeed;
@@ -31,7 +31,7 @@ public class Guide : MonoBehaviour {
   public virtual void  MakeConnection (){
     // Kinematic stops physics from pulling the body while it is lerped toward the hook.
     rigidbody.isKinematic = true;
-    cPos = transform.position;
+    startPos = transform.position;
     
     //Find Hook
     hookObj = GameObject.FindGameObjectWithTag("hook");
@@ -55,7 +55,7 @@ public class Guide : MonoBehaviour {
         
         //Calculate New Position of Hook (global)
         hookPos = hookObj.transform.position;
-        transform.position = Vector3.Lerp(cPos, hookPos, timer);
+        transform.position = Vector3.Lerp(startPos, hookPos, timer);
       }else{
         // Snaps to the last sampled hook position before parenting, then resets the timer for the
         // next connection.

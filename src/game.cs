@@ -242,14 +242,14 @@ public class game : MonoBehaviour
 	}
 	
 	public virtual void  LoadNewLevel (){
-		int l;
+		int lastIndex;
 		int levelIndex;
-		l = Application.levelCount;
+		lastIndex = Application.levelCount;
 		levelIndex = Application.loadedLevel;
-		l--;
+		lastIndex--;
 		// After the last scene in the build, play wraps to scene 0. With 5 scenes, index 4 loads
 		// 0.
-		if(levelIndex < l)
+		if(levelIndex < lastIndex)
 		{
 			Application.LoadLevel(levelIndex + 1);
 		}
@@ -267,29 +267,29 @@ public class game : MonoBehaviour
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(Screen.width / 1280.0f, Screen.height / 800.0f, 1));
 		GUI.depth = 1;
 		GUI.skin = skin;
-		GUIStyle l = GUI.skin.label;
+		GUIStyle labelStyle = GUI.skin.label;
 		var time = FormatTime();
-		if(GUI.Button(new Rect(playTextureX, playTextureY, 285, 100), playTexture, l))
+		if(GUI.Button(new Rect(playTextureX, playTextureY, 285, 100), playTexture, labelStyle))
 		{
 			Application.OpenURL("http://play.google.com/store/apps/developer?id=Sample+Studio");
 		}
 		
-		if(GUI.Button(new Rect(moreTextureX, moreTextureY, 285, 100), moreTexture, l))
+		if(GUI.Button(new Rect(moreTextureX, moreTextureY, 285, 100), moreTexture, labelStyle))
 		{
 			Application.OpenURL("http://play.google.com/store/apps/developer?id=Sample+Studio");
 		}
 		
-		if(GUI.Button(new Rect(mainTextureX, mainTextureY, 285, 105), mainTexture, l))
+		if(GUI.Button(new Rect(mainTextureX, mainTextureY, 285, 105), mainTexture, labelStyle))
 		{
 			Application.LoadLevel("mainMenu");
 		}
 		
-		if(GUI.Button(new Rect(nextTextureX, nextTextureY, 285, 105), nextTexture, l))
+		if(GUI.Button(new Rect(nextTextureX, nextTextureY, 285, 105), nextTexture, labelStyle))
 		{
 			LoadNewLevel();
 		}
 		
-		if(GUI.Button(new Rect(retryTextureX, retryTextureY, 285, 105), retryTexture, l))
+		if(GUI.Button(new Rect(retryTextureX, retryTextureY, 285, 105), retryTexture, labelStyle))
 		{
 			RestartLevel();
 		}

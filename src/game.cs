@@ -338,10 +338,6 @@ public class game : MonoBehaviour
 			
 		}
 		
-		if(connected)
-		{
-		}
-		
 		if(crashed)
 		{
 			GUI.Label(new Rect(475, 300, 438, 65), "", "crashed");
@@ -360,10 +356,6 @@ public class game : MonoBehaviour
 		if(nextLevel)
 		{
 			GUI.Label(new Rect(400, 300, 454, 94), "", "clear");
-		}
-		
-		if(!help)
-		{
 		}
 		
 	}
